@@ -66,6 +66,7 @@ public class GameController1 : MonoBehaviour
       NotesProcessor2 np = new NotesProcessor2();
       np.button = buttons[i];
       np.scoreNotifier = scoreNotifier;
+      np.scorePositioner = scorePositioner;
       np.input = input;
 			np.notes = Instantiate (notesPrefab [notesPrefabIndex]) as Notes1;
 			notesPrefabIndex = (notesPrefabIndex + 1) % notesPrefab.Length;

@@ -157,7 +157,7 @@ public class LevelManager: MonoBehaviour {
 
   private static bool IsAdToBeShown() {
     int currentCounter = GetCurrentAdCounter();
-    if (currentCounter % 4 == (4 - 1)) {
+    if (AppConfig.useAds && currentCounter % 4 == (4 - 1)) {
       return true;
     }
     return false;

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the metronome's tick.
+/// </summary>
+public class NotesPlayer : MonoBehaviour
+{
+  public AudioClip clip;
+}
