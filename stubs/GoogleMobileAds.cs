@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
-  public enum AdPosition { Top, Bottom }
+  public enum AdPosition { Bottom }
 
   public class AdRequest {
     public List<string> Keywords = new List<string>();
@@ -56,7 +56,6 @@ namespace GoogleMobileAds.Api
   }
 
   public class AdFailedToLoadEventArgs : EventArgs {
-    public string Message;
   }
 
   public class BannerView {

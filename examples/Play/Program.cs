@@ -74,9 +74,12 @@ public static class Program
     foreach (RythmScore s in hiscores.scores) {
       Console.WriteLine("  " + s.userName + " " + s.score);
     }
-    RythmUsers users;
-    SaveManager.Load(RhythmUsersConstants.SAVEFILE, out users);
-    if (users.currentUser.HasStats(level)) {
+    // A challenge stores no user stats.
+    RythmUsers users = null;
+    if (SaveManager.ExistSaveData(RhythmUsersConstants.SAVEFILE)) {
+      SaveManager.Load(RhythmUsersConstants.SAVEFILE, out users);
+    }
+    if (users != null && users.currentUser.HasStats(level)) {
       RythmLevelStats stats = users.currentUser.levelStats[level];
       Console.WriteLine(users.currentUser.name + " on " + level + ": best " + stats.maxPoints + ", times played " + stats.timesPlayed);
     }

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-  public enum AudioVelocityUpdateMode { Auto, Fixed, Dynamic }
+  public enum AudioVelocityUpdateMode { Auto, Fixed }
 
   public static class AudioSettings {
     public static double dspTime { get; internal set; }

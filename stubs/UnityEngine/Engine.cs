@@ -99,7 +99,7 @@ namespace UnityEngine
     /// <summary>The text file of that name in the Resources folder of the output, or null.</summary>
     public static Object Load(string path) {
       string[] files = Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), path + ".*");
-      return files.Length == 0 ? null : new TextAsset { name = path, text = File.ReadAllText(files[0]) };
+      return files.Length == 0 ? null : new TextAsset { text = File.ReadAllText(files[0]) };
     }
   }
 

@@ -56,7 +56,6 @@ namespace UnityEngine
         foreach (Component c in go.components.ToArray()) {
           Destroy(c);
         }
-        go.transform.destroyed = true;
         EngineLoop.objects.Remove(go);
       } else {
         Component c = (Component) obj;
