@@ -31,8 +31,9 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
 
     public void LoadInterstitial()
     {
-        // Clear any pending show so the new ad waits for its own ShowInterstitial call.
-        show = false;
+        // Destroy the ad this one replaces and clear any pending show, so the new ad waits for its
+        // own ShowInterstitial call.
+        DestroyInterstitial();
         bannerView = new InterstitialAd(adUnitId);
 
         bannerView.LoadAd(getRequest());
@@ -110,8 +111,11 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
     void Update()
     {
         // Polled every frame, so a request made before loading finishes takes effect as soon as
-        // IsLoaded turns true.
+        // IsLoaded turns true. The request is cleared once the ad is shown.
         if (show && bannerView !=null && bannerView.IsLoaded())
+        {
+            show = false;
             bannerView.Show();
+        }
     }
 }

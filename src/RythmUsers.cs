@@ -34,15 +34,15 @@ public class RythmUser
 
   public void StoreScore(String level, int score) {
     lastLevelPlayed = level;
-    // Stats, including timesPlayed, change only when the score beats the stored maximum. Any first
-    // score counts as a high score.
+    // maxPoints changes only when the score beats the stored maximum; timesPlayed counts every
+    // score. Any first score counts as a high score.
     if (IsHighScore(level, score)) {
       if (!levelStats.ContainsKey(level)) {
         levelStats[level] = new RythmLevelStats();
       }
       levelStats[level].maxPoints = score;
-      levelStats[level].timesPlayed ++;
     }
+    levelStats[level].timesPlayed ++;
   }
 
   public bool IsHighScore(String level, int score) {

@@ -44,10 +44,8 @@ namespace GoogleMobileAds.Api
       return loaded != null;
     }
 
-    /// <summary>An interstitial is shown once; then it is no longer loaded.</summary>
     public void Show() {
       Console.WriteLine("Interstitial ad " + adUnitId + " shown, keywords: " + string.Join("|", loaded.Keywords));
-      loaded = null;
     }
 
     public void Destroy() {

@@ -53,6 +53,7 @@ public class LevelManagerTests
       LevelManager.EndLevel(0);
       EngineLoop.Frame(Program.Step);
     }
+    EngineLoop.Frame(Program.Step); // a shown ad is not shown again
     Assert.Equal(adsShown, Regex.Matches(log.ToString(), "shown, keywords: music\\|rhythm\\|game\n").Count);
   }
 

@@ -17,6 +17,6 @@ public class StartTests
     Program.Main(new[] { "Esc:9" });
     Assert.True(AudioSettings.dspTime < 9.1);
     Assert.Contains("Scene requested: game_score\nScore: 0\nHiscores of level1:\n  Player 1600\n  Player 0\n", output.ToString());
-    Assert.Contains("Player on level1: best 1600, times played 1", output.ToString());
+    Assert.Contains("Player on level1: best 1600, times played 2", output.ToString());
   }
 }
