@@ -9,7 +9,7 @@ using GoogleMobileAds.Api;
 /// </summary>
 public class AdsManager : SingletonMonoBehaviour<AdsManager>
 {
-    private InterstitialAd bannerView;
+    private InterstitialAd interstitial;
     private bool show = false;
 
 
@@ -22,9 +22,9 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
 	
     void OnDestroy()
     {
-        if (bannerView != null)
+        if (interstitial != null)
         {
-            bannerView.Destroy();
+            interstitial.Destroy();
         }
     }
 
@@ -34,20 +34,20 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
         // Destroy the ad this one replaces and clear any pending show, so the new ad waits for its
         // own ShowInterstitial call.
         DestroyInterstitial();
-        bannerView = new InterstitialAd(adUnitId);
+        interstitial = new InterstitialAd(adUnitId);
 
-        bannerView.LoadAd(getRequest());
+        interstitial.LoadAd(getRequest());
     }
 
 
-    // Destroy interstatial
+    // Destroy interstitial
     public void DestroyInterstitial()
     {
         show = false;
-        if (bannerView != null)
+        if (interstitial != null)
         {
-            bannerView.Destroy();
-            bannerView = null;
+            interstitial.Destroy();
+            interstitial = null;
         }
     }
 
@@ -56,7 +56,7 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
     public void ShowInterstitial()
     {
         // With no ad created, the request is dropped rather than queued.
-        if (bannerView != null)
+        if (interstitial != null)
         {
             show = true;
         }
@@ -112,10 +112,10 @@ public class AdsManager : SingletonMonoBehaviour<AdsManager>
     {
         // Polled every frame, so a request made before loading finishes takes effect as soon as
         // IsLoaded turns true. The request is cleared once the ad is shown.
-        if (show && bannerView !=null && bannerView.IsLoaded())
+        if (show && interstitial !=null && interstitial.IsLoaded())
         {
             show = false;
-            bannerView.Show();
+            interstitial.Show();
         }
     }
 }
