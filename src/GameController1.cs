@@ -128,7 +128,7 @@ public class GameController1 : MonoBehaviour
 
   private int MeterDuration() {
     var symbols = reader.GetSymbols();
-    return (int) symbols[0].MeterDuration;
+    return symbols[0].MeterDuration;
   }
 
   public void StartPlaying () {

@@ -45,7 +45,7 @@ public class LevelManager: MonoBehaviour {
     if (levelToLoad == null) {
       Debug.LogError("Level Not found:"+currentLevel);
     }
-    currentLevelData = levelToLoad.text as string;
+    currentLevelData = levelToLoad.text;
     return currentLevelData;
   }
 
