@@ -62,8 +62,7 @@ public class NotesProcessor2
 
   private Vector3 GetPositionForDiff(int closestNoteIndex, float diff)
   {
-    var closestNote = renderer.notesList[closestNoteIndex];
-    return closestNote.transform.position;
+    return renderer.notesList[closestNoteIndex].transform.position;
   }
 
   /// <summary>
@@ -77,9 +76,8 @@ public class NotesProcessor2
       // Rests (notes without sound) are never reported as skipped.
       if (!notesPressed.Contains(prevClosestNote) && notes.GetNoteHasSound(prevClosestNote))
       {
-        ScoreType score = ScoreType.Skipped;
         Vector3 target = renderer.notesList[prevClosestNote].transform.position;
-        scoreNotifier.CreateScoreAt(target, score);
+        scoreNotifier.CreateScoreAt(target, ScoreType.Skipped);
       }
       prevClosestNote = closestNoteIndex;
     }

@@ -87,7 +87,7 @@ namespace Rythm
                     case 'm':  // Meter
                         int num = reader.getNextNumber();
                         // The character between numerator and denominator is read but not checked.
-                        char bar = reader.getNextChar();
+                        reader.getNextChar();
                         int den = reader.getNextNumber();
                         Symbol sm = new SymbolMeter(ESymbol.Meter, num, den);
                         notes.Add(sm);
@@ -131,8 +131,7 @@ namespace Rythm
                         }
                         for (int i = 0; i < plet.Count; i ++)
                         {
-                            Symbol currentPlet = plet[i];
-                            currentPlet.SetTuplet(numNotes, resolution);
+                            plet[i].SetTuplet(numNotes, resolution);
                             notes.Add(plet[i]);
                         }
                         // Adding information at the end of the tuplet
@@ -193,10 +192,7 @@ namespace Rythm
             {
                 Debug.Log("Error Reading, no number present");
             }
-            string t = notes.Substring(start, length);
-            int n = int.Parse(t);
-
-            return n;
+            return int.Parse(notes.Substring(start, length));
         }
 
 
